@@ -656,6 +656,28 @@ namespace ShapeMotion
             }
         }
 
+        /// <summary>
+        /// Lays one line into the generated frames nPolys times, copy k starting k x nSpacing
+        /// frames later. Each segment runs over its start key point's frame count, and the last
+        /// key point lands on the frame after the last segment.
+        /// </summary>
+        void CreateAnimation(int nTotalFrames, int nPolys, int nSpacing, PolyFrameCollection zLine)
+        {
+            if (0 == zLine.Count)
+                return;
+
+            for (int k = 0; k < nPolys; k++)
+            {
+                int nFrame = k * nSpacing;
+                for (int i = 0; i < zLine.Count - 1; i++)
+                {
+                    TweenPolyFrame(zLine[i], zLine[i + 1], zLine[i].m_nFrameCount, nFrame);
+                    nFrame += zLine[i].m_nFrameCount;
+                }
+                AddToFrameCollection(nFrame, zLine[zLine.Count - 1].GetDuplicatePolyFrame());
+            }
+        }
+
         #endregion Curve Methods
 
         public void SetPolyShape(PolyCollection zCollection)

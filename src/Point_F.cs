@@ -22,6 +22,11 @@ namespace ShapeMotion
 		/// </summary>
 		PointType	m_ePointType = new PointType();
 
+		public Point_F( float x, float y )
+		{
+			m_zPointF = new PointF( x, y );
+		}
+
 		public PointF GetPointF() {	return m_zPointF; }
 
 		public void SetPointType( PointType eType )

@@ -21,6 +21,15 @@ namespace ShapeMotion
 		public float m_nPolyOffsetX = 0.0f;
 		public float m_nPolyOffsetY = 0.0f;
 
+		public PolyFrame()
+		{
+		}
+
+		public PolyFrame( int nX, int nY )
+		{
+			m_zPointF = new PointF( nX, nY );
+		}
+
 		/// <summary>
 		/// Returns the per-step delta toward zEnd, e.g. X going 0 to 12 over 12 steps gives 1 per
 		/// step. fSteps of zero gives infinities or NaN.
@@ -33,8 +42,10 @@ namespace ShapeMotion
 			zPolyFrame.m_nPolyOffsetX = ( zEnd.m_nPolyOffsetX - m_nPolyOffsetX ) / fSteps;
 			zPolyFrame.m_nPolyOffsetY = ( zEnd.m_nPolyOffsetY - m_nPolyOffsetY ) / fSteps;
 
-			// The tween flags are read from the end frame; when unset, the step size stays 1.0 and
-			// the step rotation stays 0.
+			// The tween flags are read from the end frame; when unset, the size and rotation steps
+			// are 0, so the start frame's values hold over the segment.
+			zPolyFrame.m_fSizeX = 0.0f;
+			zPolyFrame.m_fSizeY = 0.0f;
 			if ( zEnd.m_bTweenSize )
 			{
 				zPolyFrame.m_fSizeX = ( zEnd.m_fSizeX - m_fSizeX ) / fSteps;
@@ -51,7 +62,6 @@ namespace ShapeMotion
 		{
 			m_zPointF.X += zFrame.m_zPointF.X;
 			m_zPointF.Y += zFrame.m_zPointF.Y;
-			// Size is summed as well, so a step with untweened size adds its 1.0 to each axis.
 			m_fSizeX += zFrame.m_fSizeX;
 			m_fSizeY += zFrame.m_fSizeY;
 			m_fRotation += zFrame.m_fRotation;
@@ -61,9 +71,10 @@ namespace ShapeMotion
 
 		public PolyFrame GetDuplicatePolyFrame()
 		{
-		// The shape collection and tween flags are not copied; the copy gets an empty collection
-		// and flags set to false.
+		// The shape collection is not copied; the copy gets an empty collection.
 		PolyFrame zPolyFrame = new PolyFrame();
+			zPolyFrame.m_bTweenRotate = m_bTweenRotate;
+			zPolyFrame.m_bTweenSize = m_bTweenSize;
 			zPolyFrame.m_zPointF.X = m_zPointF.X;
 			zPolyFrame.m_zPointF.Y = m_zPointF.Y;
 			zPolyFrame.m_fSizeX = m_fSizeX;
