@@ -1191,6 +1191,8 @@ namespace ShapeMotion
             if (!_e.Cancel)
             {
                 Init();
+                m_sCurrentFile = string.Empty;
+                MarkClean();
                 m_zCanvas.Invalidate();
             }
         }

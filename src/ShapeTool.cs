@@ -1078,6 +1078,7 @@ namespace ShapeMotion
 			SaveOnClose( new System.ComponentModel.CancelEventArgs() );
 			// Marked clean before Init, because Init adds a default layer, and AddPoly then marks
 			// the document dirty again.
+			m_sCurrentFile = string.Empty;
 			MarkClean();
 			checkedListBoxPoly.Items.Clear();
 			m_zPolyCanvas.ResetPolyCanvas();
@@ -1276,6 +1277,7 @@ namespace ShapeMotion
 			{
 				m_zPolyCanvas.SetPolyCollection( zPC );
 
+				checkedListBoxPoly.Items.Clear();
 				for ( int i = 0; i < zPC.Count; i++ )
 				{
 					checkedListBoxPoly.Items.Add( zPC[i].m_sName, zPC[i].m_bDraw );
