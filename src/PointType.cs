@@ -7,7 +7,6 @@ namespace ShapeMotion
 	/// also named Straight, and is the default value; Curve draws a Bezier through the point's
 	/// two handles.
 	/// </summary>
-	[ Serializable() ]
 	public enum PointType
 	{
 		Position = 0,
