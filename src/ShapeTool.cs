@@ -1208,15 +1208,17 @@ namespace ShapeMotion
 				// index.
 				m_eEventMode = EventMode.NoEvents;
 				// Rename inserts the new text above the selected item, so the old item shifts down
-				// to SelectedIndex. The check state is copied from the old item to the new one at
-				// SelectedIndex-1, then the old item is removed, and the saved index reselects the
-				// renamed entry.
-				checkedListBoxPoly.Items.Insert( checkedListBoxPoly.SelectedIndex, zInputDialog.StringEntered );
-				checkedListBoxPoly.SetItemChecked( checkedListBoxPoly.SelectedIndex-1, checkedListBoxPoly.GetItemChecked( checkedListBoxPoly.SelectedIndex ) );
-				checkedListBoxPoly.Items.RemoveAt( checkedListBoxPoly.SelectedIndex );
+				// to nCurrIndex+1. The check state is copied from the old item to the new one at
+				// nCurrIndex, then the old item is removed, and the saved index reselects the
+				// renamed entry. The layer itself takes the name too, so it is saved with it.
+				m_zPolyCanvas.GetShape()[nCurrIndex].m_sName = zInputDialog.StringEntered;
+				checkedListBoxPoly.Items.Insert( nCurrIndex, zInputDialog.StringEntered );
+				checkedListBoxPoly.SetItemChecked( nCurrIndex, checkedListBoxPoly.GetItemChecked( nCurrIndex + 1 ) );
+				checkedListBoxPoly.Items.RemoveAt( nCurrIndex + 1 );
 
 				checkedListBoxPoly.SelectedIndex = nCurrIndex;
 				m_eEventMode = EventMode.Normal;
+				MarkDirty();
 			}
 		}
 
