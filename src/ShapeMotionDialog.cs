@@ -1535,6 +1535,12 @@ namespace ShapeMotion
 
         protected override bool ProcessDialogKey( Keys keyData )
         {
+            // Mono hands Ctrl+Up and Ctrl+Down to the form, not to the focused list's KeyDown.
+            if( cListBoxLines.Focused && ( (Keys.Control | Keys.Up) == keyData || (Keys.Control | Keys.Down) == keyData ) )
+            {
+                cListBoxLines_KeyDown( cListBoxLines, new KeyEventArgs( keyData ) );
+                return true;
+            }
             switch( keyData )
             {
                 case Keys.A: // Toggle to the Add Point Mode

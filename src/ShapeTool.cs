@@ -1335,6 +1335,12 @@ namespace ShapeMotion
 
 		protected override bool ProcessDialogKey( Keys keyData )
 		{
+			// Mono hands Ctrl+Up and Ctrl+Down to the form, not to the focused list's KeyDown.
+			if ( true == checkedListBoxPoly.Focused && ( (Keys.Control | Keys.Up) == keyData || (Keys.Control | Keys.Down) == keyData ) )
+			{
+				checkedListBoxPoly_KeyDown( checkedListBoxPoly, new KeyEventArgs( keyData ) );
+				return true;
+			}
 			// Well, why not have shortcut keys for everything?
 			const int INSERT = (int) Keys.I;
 			const int N = (int) Keys.N;

@@ -115,8 +115,10 @@ namespace ShapeMotion.Tests
 			zLines.SetItemChecked( 2, false );
 			Assert.False( m_zCanvas.SelectedLineEnable );
 
-			Reach.Call( m_zDialog, "cListBoxLines_KeyDown", zLines, new KeyEventArgs( Keys.Control | Keys.Up ) );
-			Reach.Call( m_zDialog, "cListBoxLines_KeyDown", zLines, new KeyEventArgs( Keys.Control | Keys.Up ) );
+			// Mono's SendKeys reaches no window here; its key routing gives Ctrl+Up to the form.
+			zLines.Focus();
+			Reach.Call( m_zDialog, "ProcessDialogKey", Keys.Control | Keys.Up );
+			Reach.Call( m_zDialog, "ProcessDialogKey", Keys.Control | Keys.Up );
 			Assert.Equal( 0, zLines.SelectedIndex );
 			Assert.Equal( "Second", zLines.Items[0] );
 			Assert.False( zLines.GetItemChecked( 0 ) );

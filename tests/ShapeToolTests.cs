@@ -174,7 +174,8 @@ namespace ShapeMotion.Tests
 			zLayers.SetItemChecked( 0, false );
 			Assert.Equal( Color.Black.ToArgb(), Paint().GetPixel( 150, 150 ).ToArgb() );
 
-			Reach.Call( m_zTool, "checkedListBoxPoly_KeyDown", zLayers, new KeyEventArgs( Keys.Control | Keys.Up ) );
+			zLayers.Focus();
+			Reach.Call( m_zTool, "ProcessDialogKey", Keys.Control | Keys.Up );
 			Assert.Equal( 0, zLayers.SelectedIndex );
 			Assert.Equal( 400f, m_zPolyCanvas.GetShape()[0][0].X );
 			Assert.False( zLayers.GetItemChecked( 1 ) );
