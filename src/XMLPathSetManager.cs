@@ -11,7 +11,7 @@ namespace ShapeMotion
 	{
 		public static PathSet GetPathSet( AnimationSequence zLines )
 		{
-		PathSet zPathSet = new PathSet();
+			PathSet zPathSet = new PathSet();
 			zPathSet.PolyAnim = new PathSetPolyAnim[zLines.Count];
 			for ( int i = 0; i < zLines.Count; i++ )
 			{
@@ -44,7 +44,7 @@ namespace ShapeMotion
 
 		public static AnimationSequence GetAnimationSequence( PathSet zPathSet )
 		{
-		AnimationSequence zLines = new AnimationSequence();
+			AnimationSequence zLines = new AnimationSequence();
 			foreach ( PathSetPolyAnim zAnim in zPathSet.PolyAnim )
 			{
 				PolyFrameCollection zLine = new PolyFrameCollection( zAnim.Name );
