@@ -22,6 +22,7 @@ namespace ShapeMotion
         Brush m_zWhiteBrush = new SolidBrush(Color.White);
         Brush m_zPurpleBrush = new SolidBrush(Color.Purple);
         Brush m_zLightGreenBrush = new SolidBrush(Color.LightGreen);
+        Font m_zIndexFont = new Font("Verdana", 8);
 
         //Pens
         Pen m_zPenDarkGray = new Pen(Color.DarkSlateGray, 1f);
@@ -213,7 +214,7 @@ namespace ShapeMotion
                 zFillPoint.X = (int)zPointF.X;
                 zFillPoint.Y = (int)zPointF.Y + 10;
                 if ( bShowIndex )
-                    zGraphics.DrawString(nTmpIdx.ToString( ), new Font("Verdana", 8), m_zLightGreenBrush, zFillPoint);
+                    zGraphics.DrawString(nTmpIdx.ToString( ), m_zIndexFont, m_zLightGreenBrush, zFillPoint);
                 nTmpIdx++;
             }
         }
@@ -304,7 +305,8 @@ namespace ShapeMotion
                     arrayPointF[i] = arrayPoint_F[i].GetPointF();
 
                 #region Render Shape
-                zGraphics.FillPolygon(new SolidBrush(zPoly.m_zColor), arrayPointF);
+                Brush zBrush = new SolidBrush(zPoly.m_zColor);
+                zGraphics.FillPolygon(zBrush, arrayPointF);
                 #region Render Curves
                 // The polygon fill covers only the straight chords between points. Each curved
                 // edge is filled separately so the bulge beyond the chord is painted too.
@@ -354,7 +356,9 @@ namespace ShapeMotion
 
                         zRegion.Union(zPath);
 
-                        zGraphics.FillRegion(new SolidBrush(zPoly.m_zColor), zRegion);
+                        zGraphics.FillRegion(zBrush, zRegion);
+                        zPath.Dispose();
+                        zRegion.Dispose();
                         #endregion AdvancedBezier Method
 
                         //Render Edge Bounds
@@ -374,6 +378,7 @@ namespace ShapeMotion
                     }
                 }
                 #endregion Render Curves
+                zBrush.Dispose();
                 #endregion Render Shape
                 #endregion Math Method
             }
@@ -741,7 +746,10 @@ namespace ShapeMotion
             {
                 if (m_zLineAnimations.Count > nIdx)
                 {
-                    m_nSelectedLineAnimationIndex--;
+                    // The selection follows its line; when it is the one removed, the line above
+                    // it, or the first line, becomes selected.
+                    if (nIdx <= m_nSelectedLineAnimationIndex && 0 < m_nSelectedLineAnimationIndex)
+                        m_nSelectedLineAnimationIndex--;
                     m_zLineAnimations.RemoveAt(nIdx);
                     return true;
                 }
@@ -760,6 +768,7 @@ namespace ShapeMotion
             zTargetLine = m_zLineAnimations[m_nSelectedLineAnimationIndex];
             m_zLineAnimations.RemoveAt(m_nSelectedLineAnimationIndex);
             m_zLineAnimations.Insert(nTargetIdx, zTargetLine);
+            m_nSelectedLineAnimationIndex = nTargetIdx;
 
             return true;
         }
@@ -767,7 +776,12 @@ namespace ShapeMotion
         public void DuplicateCurrentPath()
         {
             if (-1 < m_nSelectedLineAnimationIndex)
+            {
                 m_zLineAnimations.Add(m_zLineAnimations[m_nSelectedLineAnimationIndex].GetDuplicate());
+                // The copy becomes the selected line, as a new line does, so the check its list
+                // item gets applies to the copy and not to its source.
+                m_nSelectedLineAnimationIndex = m_zLineAnimations.Count - 1;
+            }
         }
 
 

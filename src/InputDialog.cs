@@ -93,6 +93,7 @@ namespace ShapeMotion
 			{
 			   txtInput.Text = dlgOpen.FileName;
 			}
+			dlgOpen.Dispose();
 		}
 
 		private void btnCancel_Click(object sender, System.EventArgs e)

@@ -1383,9 +1383,10 @@ namespace ShapeMotion
                 return;
             }
             m_zCanvas.DuplicateCurrentPath();
-            // The copy takes the same name as its source and is selected right after it.
+            // The copy takes the same name as its source and is selected at the end, where the
+            // canvas adds it.
             cListBoxLines.Items.Add(cListBoxLines.Items[cListBoxLines.SelectedIndex].ToString(), CheckState.Checked);
-            cListBoxLines.SelectedIndex = cListBoxLines.SelectedIndex + 1;
+            cListBoxLines.SelectedIndex = cListBoxLines.Items.Count - 1;
         }
 
         private void ExportAviThread()
@@ -1470,12 +1471,15 @@ namespace ShapeMotion
             // make sure we write out the current line settings
             PathSet pathSet = m_zCanvas.GetPathSet();
 
-            // Every line is saved with the poly count and spacing shown in the controls, not with
-            // its own stored values.
+            // The poly count and spacing shown in the controls belong to the selected line; every
+            // other line keeps its own stored values.
             for (nLines = 0; nLines < pathSet.PolyAnim.Length; nLines++)
             {
-                pathSet.PolyAnim[nLines].PolyCount = numericNumPolys.Value.ToString();
-                pathSet.PolyAnim[nLines].PolySpacing = numericSpacing.Value.ToString();
+                if (m_zCanvas.SelectedLineIndex == nLines)
+                {
+                    pathSet.PolyAnim[nLines].PolyCount = numericNumPolys.Value.ToString();
+                    pathSet.PolyAnim[nLines].PolySpacing = numericSpacing.Value.ToString();
+                }
             }
 
             return( XMLPathSetManager.WriteXML( sFileName, pathSet ) );

@@ -1073,9 +1073,11 @@ namespace ShapeMotion
 		/// </summary>
 		private void menuFileNew_Click( object sender, System.EventArgs e )
 		{
-			// Passing a fresh CancelEventArgs discards any cancel the user chooses, so File > New
-			// always continues and clears the document.
-			SaveOnClose( new System.ComponentModel.CancelEventArgs() );
+			// Cancel in the save prompt keeps the document.
+			System.ComponentModel.CancelEventArgs zCancel = new System.ComponentModel.CancelEventArgs( false );
+			SaveOnClose( zCancel );
+			if ( zCancel.Cancel )
+				return;
 			// Marked clean before Init, because Init adds a default layer, and AddPoly then marks
 			// the document dirty again.
 			m_sCurrentFile = string.Empty;
@@ -1098,11 +1100,10 @@ namespace ShapeMotion
 				return;
 
 			m_zPolyCanvas.DuplicateCurrentPoly();
-			// The duplicate gets the same name, is appended checked at the end, and the selection
-			// moves down one. This matches the canvas copy only when the selected layer is the
-			// last one.
+			// The duplicate gets the same name, is appended checked at the end, where the canvas
+			// adds it, and is selected there.
 			checkedListBoxPoly.Items.Add( (string)checkedListBoxPoly.Items[checkedListBoxPoly.SelectedIndex].ToString(), true );
-			checkedListBoxPoly.SelectedIndex++;
+			checkedListBoxPoly.SelectedIndex = checkedListBoxPoly.Items.Count - 1;
 			MarkDirty();
 		}
 
@@ -1237,15 +1238,14 @@ namespace ShapeMotion
 		/// </summary>
 		private void UpdatePolyColor( int nRed, int nGreen, int nBlue )
 		{
-			// Events are suppressed only for red and green; re-enabling before the blue assignment
-			// lets that one change fire numericColor_ValueChanged, which applies all three
-			// channels at once. If blue already holds the target value no event fires and the
-			// colour is not applied.
+			// Events are suppressed while the three boxes are set; numericColor_ValueChanged then
+			// applies all three channels at once, even when a box already held its value.
 			m_eEventMode = EventMode.NoEvents;
 			numericRed.Value = nRed;
 			numericGreen.Value = nGreen;
-			m_eEventMode = EventMode.Normal;
 			numericBlue.Value = nBlue;
+			m_eEventMode = EventMode.Normal;
+			numericColor_ValueChanged( numericBlue, EventArgs.Empty );
 		}
 
 		/// <summary>

@@ -90,6 +90,7 @@ namespace ShapeMotion.Tests
 			zCanvas.AddLine( "Second" );
 			Assert.False( zCanvas.ChangeLineOrder( 1 ) );
 			Assert.True( zCanvas.ChangeLineOrder( -1 ) );
+			Assert.Equal( 0, zCanvas.SelectedLineIndex );
 			zCanvas.SelectedLineIndex = 1;
 			Assert.Equal( 3, zCanvas.GetPointCount() );
 			zCanvas.DuplicateCurrentPath();
@@ -97,6 +98,10 @@ namespace ShapeMotion.Tests
 			Assert.Equal( 3, zCanvas.GetPointCount() );
 			Assert.True( zCanvas.RemoveLine( 0 ) );
 			Assert.False( zCanvas.RemoveLine( 2 ) );
+			// Removing a line below the selected first line leaves it selected.
+			zCanvas.SelectedLineIndex = 0;
+			Assert.True( zCanvas.RemoveLine( 1 ) );
+			Assert.Equal( 0, zCanvas.SelectedLineIndex );
 		}
 	}
 }

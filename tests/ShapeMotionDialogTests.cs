@@ -129,6 +129,20 @@ namespace ShapeMotion.Tests
 
 			Control<NumericUpDown>( "numericNumPolys" ).Value = 3;
 			Assert.Equal( 3, m_zCanvas.SelectedLinePolyCount );
+
+			// Moving the checked "Line1" above the hidden copy leaves the copy hidden.
+			zLines.SelectedIndex = 1;
+			Reach.Call( m_zDialog, "ProcessDialogKey", Keys.Control | Keys.Up );
+			m_zCanvas.SelectedLineIndex = 1;
+			Assert.False( m_zCanvas.SelectedLineEnable );
+
+			// A copy of a line above the last is added and selected at the end.
+			zLines.SelectedIndex = 1;
+			Reach.Call( m_zDialog, "btnDuplicatePath_Click", null, EventArgs.Empty );
+			Assert.Equal( 3, zLines.SelectedIndex );
+			Assert.Equal( 3, m_zCanvas.SelectedLinePolyCount );
+			m_zCanvas.SelectedLineIndex = 1;
+			Assert.False( m_zCanvas.SelectedLineEnable );
 		}
 
 		[Fact]
@@ -148,6 +162,7 @@ namespace ShapeMotion.Tests
 			string sFile = Path.Combine( Path.GetTempPath(), "ShapeMotionTest.xpa" );
 			AddPoints( 100, 100, 200, 150 );
 			Control<NumericUpDown>( "numericSizeX" ).Value = 2.5M;
+			Control<NumericUpDown>( "numericNumPolys" ).Value = 4;
 			m_zCanvas.AddLine( "Second" );
 			Control<CheckedListBox>( "cListBoxLines" ).Items.Add( "Second", CheckState.Checked );
 			Control<CheckedListBox>( "cListBoxLines" ).SelectedIndex = 1;
@@ -167,8 +182,10 @@ namespace ShapeMotion.Tests
 			Assert.Equal( 2, m_zCanvas.GetPointCount() );
 			Assert.Equal( 2.5f, m_zCanvas.GetPoint( 1 ).m_fSizeX );
 			Assert.Equal( 150f, m_zCanvas.GetPoint( 1 ).m_zPointF.Y );
+			Assert.Equal( 4, m_zCanvas.SelectedLinePolyCount );
 			m_zCanvas.SelectedLineIndex = 1;
 			Assert.Equal( 400f, m_zCanvas.GetPoint( 0 ).m_zPointF.X );
+			Assert.Equal( 1, m_zCanvas.SelectedLinePolyCount );
 			File.Delete( sFile );
 		}
 

@@ -146,6 +146,10 @@ namespace ShapeMotion.Tests
 			Assert.Equal( Color.White.ToArgb(), m_zPolyCanvas.CurrentPoly.m_zColor.ToArgb() );
 			Click( "btnBlack_Click" );
 			Assert.Equal( Color.Black.ToArgb(), m_zPolyCanvas.CurrentPoly.m_zColor.ToArgb() );
+			// Black applies even while blue already holds 0.
+			Control<NumericUpDown>( "numericRed" ).Value = 10;
+			Click( "btnBlack_Click" );
+			Assert.Equal( Color.Black.ToArgb(), m_zPolyCanvas.CurrentPoly.m_zColor.ToArgb() );
 
 			Assert.Equal( Color.Blue.ToArgb(), Paint().GetPixel( 100, 100 ).ToArgb() );
 			Control<CheckBox>( "checkDrawPoints" ).Checked = false;
@@ -180,6 +184,11 @@ namespace ShapeMotion.Tests
 			Assert.Equal( 400f, m_zPolyCanvas.GetShape()[0][0].X );
 			Assert.False( zLayers.GetItemChecked( 1 ) );
 			Assert.False( m_zPolyCanvas.ChangePolyOrder( -1 ) );
+
+			// A copy of a layer above the last is added and selected at the end.
+			Click( "btnDuplicate_Click" );
+			Assert.Equal( 2, zLayers.SelectedIndex );
+			Assert.Equal( 400f, m_zPolyCanvas.CurrentPoly[0].X );
 		}
 
 		[Fact]
@@ -189,6 +198,14 @@ namespace ShapeMotion.Tests
 			DrawLayer( 100, 100, 200, 100, 200, 200 );
 			Reach.Call( m_zTool, "AddPoly", "Top" );
 			DrawLayer( 10, 10, 20, 10, 20, 20 );
+
+			// File > New, answered Cancel in the save prompt, keeps the layers.
+			Timer zTimer = new Timer();
+			zTimer.Tick += ( s, e ) => { foreach ( Form zForm in Application.OpenForms ) if ( zForm.Modal ) { zForm.DialogResult = DialogResult.Cancel; break; } };
+			zTimer.Start();
+			Click( "menuFileNew_Click" );
+			zTimer.Dispose();
+			Assert.Equal( 2, m_zPolyCanvas.GetShape().Count );
 
 			Reach.Set( m_zTool, "m_sCurrentFile", sFile );
 			Assert.True( (bool)Reach.Call( m_zTool, "InitSave", false ) );
