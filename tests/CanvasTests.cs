@@ -57,6 +57,8 @@ namespace ShapeMotion.Tests
 
 			Assert.Equal( 1.5f, Frame( zCanvas, 1 )[0].m_fSizeX );
 			Assert.Equal( 2.5f, Frame( zCanvas, 3 )[0].m_fSizeX );
+			// Size is not tweened on the second segment, so it holds 3.0 there.
+			Assert.Equal( 3.0f, Frame( zCanvas, 6 )[0].m_fSizeX );
 			// Rotation is not tweened on the first segment, so it holds 0 until key point 2.
 			Assert.Equal( 0.0f, Frame( zCanvas, 3 )[0].m_fRotation );
 			Assert.Equal( 80.0f, Frame( zCanvas, 4 )[0].m_fRotation );
@@ -93,9 +95,11 @@ namespace ShapeMotion.Tests
 			Assert.Equal( 0, zCanvas.SelectedLineIndex );
 			zCanvas.SelectedLineIndex = 1;
 			Assert.Equal( 3, zCanvas.GetPointCount() );
+			zCanvas.GetPoint( 1 ).m_bTweenSize = true;
 			zCanvas.DuplicateCurrentPath();
 			zCanvas.SelectedLineIndex = 2;
 			Assert.Equal( 3, zCanvas.GetPointCount() );
+			Assert.True( zCanvas.GetPoint( 1 ).m_bTweenSize );
 			Assert.True( zCanvas.RemoveLine( 0 ) );
 			Assert.False( zCanvas.RemoveLine( 2 ) );
 			// Removing a line below the selected first line leaves it selected.
