@@ -97,7 +97,7 @@ namespace ShapeMotion.Tests
 			Assert.Equal( 3, zCanvas.GetPointCount() );
 			zCanvas.GetPoint( 1 ).m_bTweenSize = true;
 			zCanvas.DuplicateCurrentPath();
-			zCanvas.SelectedLineIndex = 2;
+			Assert.Equal( 2, zCanvas.SelectedLineIndex );
 			Assert.Equal( 3, zCanvas.GetPointCount() );
 			Assert.True( zCanvas.GetPoint( 1 ).m_bTweenSize );
 			Assert.True( zCanvas.RemoveLine( 0 ) );
