@@ -1342,9 +1342,9 @@ namespace ShapeMotion
 				return true;
 			}
 			// Well, why not have shortcut keys for everything?
-			const int INSERT = (int) Keys.I;
+			const int I = (int) Keys.I;
 			const int N = (int) Keys.N;
-			const int E = (int) Keys.Insert;
+			const int INSERT = (int) Keys.Insert;
 			const int D = (int) Keys.D;
 			const int DELETE = (int) Keys.Delete;
 			const int R = (int) Keys.R;
@@ -1355,7 +1355,7 @@ namespace ShapeMotion
 			switch ( (int) keyData )
 			{
 				case N:	btnNewPoly_Click( null, new EventArgs() ); break;
-				case E:
+				case I:
 				case INSERT:	// The edit keyuhs.
 				{
 					// Insert
