@@ -1078,8 +1078,8 @@ namespace ShapeMotion
             point.m_fSizeX = (float)numericSizeX.Value;
             point.m_fSizeY = (float)numericSizeY.Value;
             // Positions are truncated to whole pixels, so a control value of 12.7 is stored as 12.
-            point.m_zPointF.X = (float)((int)numericPositionX.Value);
-            point.m_zPointF.Y = (float)((int)numericPositionY.Value);
+            point.m_zPointF.X = (int)numericPositionX.Value;
+            point.m_zPointF.Y = (int)numericPositionY.Value;
             point.m_nFrameCount = (int)numericPointFrameCount.Value;
             point.m_nPolyOffsetX = (int)numericPolyOffsetX.Value;
             point.m_nPolyOffsetY = (int)numericPolyOffsetY.Value;
@@ -1101,7 +1101,7 @@ namespace ShapeMotion
             numericSizeY.Value = (decimal)point.m_fSizeY;
             numericPositionX.Value = (decimal)point.m_zPointF.X;
             numericPositionY.Value = (decimal)point.m_zPointF.Y;
-            numericPointFrameCount.Value = (decimal)point.m_nFrameCount;
+            numericPointFrameCount.Value = point.m_nFrameCount;
             numericPolyOffsetX.Value = (decimal)point.m_nPolyOffsetX;
             numericPolyOffsetY.Value = (decimal)point.m_nPolyOffsetY;
 

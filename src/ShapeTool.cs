@@ -801,9 +801,9 @@ namespace ShapeMotion
 				// The colour boxes are loaded from the selected poly with events off, so loading
 				// them does not write the colour back to the poly or mark the file dirty.
 				m_eEventMode = EventMode.NoEvents;
-				numericRed.Value = (int) ( m_zPolyCanvas.CurrentPoly.m_zColor.R );
-				numericGreen.Value = (int) ( m_zPolyCanvas.CurrentPoly.m_zColor.G );
-				numericBlue.Value = (int) ( m_zPolyCanvas.CurrentPoly.m_zColor.B );
+				numericRed.Value = m_zPolyCanvas.CurrentPoly.m_zColor.R;
+				numericGreen.Value = m_zPolyCanvas.CurrentPoly.m_zColor.G;
+				numericBlue.Value = m_zPolyCanvas.CurrentPoly.m_zColor.B;
 				m_eEventMode = EventMode.Normal;
 				m_zPolyCanvas.Invalidate();
 			}
@@ -1102,7 +1102,7 @@ namespace ShapeMotion
 			m_zPolyCanvas.DuplicateCurrentPoly();
 			// The duplicate gets the same name, is appended checked at the end, where the canvas
 			// adds it, and is selected there.
-			checkedListBoxPoly.Items.Add( (string)checkedListBoxPoly.Items[checkedListBoxPoly.SelectedIndex].ToString(), true );
+			checkedListBoxPoly.Items.Add( checkedListBoxPoly.Items[checkedListBoxPoly.SelectedIndex].ToString(), true );
 			checkedListBoxPoly.SelectedIndex = checkedListBoxPoly.Items.Count - 1;
 			MarkDirty();
 		}
@@ -1195,7 +1195,7 @@ namespace ShapeMotion
 		{
 			InputDialog zInputDialog = 
 				InputDialog.InputDialogText( "Enter Name", "Enter the name for this polygon:",
-				(string)checkedListBoxPoly.Items[checkedListBoxPoly.SelectedIndex].ToString(),
+				checkedListBoxPoly.Items[checkedListBoxPoly.SelectedIndex].ToString(),
 				false, false );
 
 			int nCurrIndex = checkedListBoxPoly.SelectedIndex;
