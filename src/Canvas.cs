@@ -722,7 +722,7 @@ namespace ShapeMotion
         {
             // The target is the stage size alone. Subtracting the buffers maps the control
             // coordinates of the points onto the stage origin.
-            zGraphics.FillRectangle(m_zBlackBrush, 0, 0, 720, 480);
+            zGraphics.FillRectangle(m_zBlackBrush, 0, 0, MINSIZE_X, MINSIZE_Y);
             DrawFrame(zGraphics, nIdx, -1 * this.m_nXBuffer, -1 * this.m_nYBuffer);
         }
 
