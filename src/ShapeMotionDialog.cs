@@ -932,8 +932,7 @@ namespace ShapeMotion
                                 {
                                     // Picks the key point within 10 pixels of the click and syncs
                                     // the track bar to it.
-                                    int n =  m_zCanvas.SelectNearKeyPoint( e.X, e.Y, 10 );
-                                    trackPoints.Value = n;
+                                    trackPoints.Value = m_zCanvas.SelectNearKeyPoint( e.X, e.Y, 10 );
                                 }
                                 m_zCanvas.GetPoint(trackPoints.Value);
                                 m_zCanvas.Invalidate();
