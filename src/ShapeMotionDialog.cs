@@ -1519,7 +1519,7 @@ namespace ShapeMotion
 
         private void MoveCheckListItem(int nChange)
         {
-            bool fChecked = cListBoxLines.GetItemChecked(cListBoxLines.SelectedIndex);
+            bool bChecked = cListBoxLines.GetItemChecked(cListBoxLines.SelectedIndex);
             object zItemToMove = cListBoxLines.Items[cListBoxLines.SelectedIndex];
 
             int nNewIndex = cListBoxLines.SelectedIndex + nChange;
@@ -1532,7 +1532,7 @@ namespace ShapeMotion
 
             cListBoxLines.Items.RemoveAt( cListBoxLines.SelectedIndex );
             cListBoxLines.Items.Insert( nNewIndex, zItemToMove );
-            cListBoxLines.SetItemChecked( nNewIndex, fChecked );
+            cListBoxLines.SetItemChecked( nNewIndex, bChecked );
             cListBoxLines.SelectedIndex = nNewIndex;
         }
 
