@@ -292,12 +292,12 @@ namespace ShapeMotion
                 #region Modify Offset
                 for (int i = 0; i < arrayPoint_F.Length; i++)
                 {                   
-                    arrayPoint_F[i].X += zFrame.m_nPolyOffsetX;
-                    arrayPoint_F[i].Y += zFrame.m_nPolyOffsetY;
-                    arrayPoint_F[i].CurveA_X += zFrame.m_nPolyOffsetX;
-                    arrayPoint_F[i].CurveA_Y += zFrame.m_nPolyOffsetY;
-                    arrayPoint_F[i].CurveB_X += zFrame.m_nPolyOffsetX;
-                    arrayPoint_F[i].CurveB_Y += zFrame.m_nPolyOffsetY;
+                    arrayPoint_F[i].X += zFrame.m_fPolyOffsetX;
+                    arrayPoint_F[i].Y += zFrame.m_fPolyOffsetY;
+                    arrayPoint_F[i].CurveA_X += zFrame.m_fPolyOffsetX;
+                    arrayPoint_F[i].CurveA_Y += zFrame.m_fPolyOffsetY;
+                    arrayPoint_F[i].CurveB_X += zFrame.m_fPolyOffsetX;
+                    arrayPoint_F[i].CurveB_Y += zFrame.m_fPolyOffsetY;
                 }
                 #endregion Modify Offset
                 PointF[] arrayPointF = new PointF[arrayPoint_F.Length];

@@ -18,8 +18,8 @@ namespace ShapeMotion
 		public bool m_bTweenRotate = false;
 		public bool m_bTweenSize = false;
 		public int m_nFrameCount = 12;
-		public float m_nPolyOffsetX = 0.0f;
-		public float m_nPolyOffsetY = 0.0f;
+		public float m_fPolyOffsetX = 0.0f;
+		public float m_fPolyOffsetY = 0.0f;
 
 		public PolyFrame()
 		{
@@ -39,8 +39,8 @@ namespace ShapeMotion
 		PolyFrame zPolyFrame = new PolyFrame();
 			zPolyFrame.m_zPointF.X = ( zEnd.m_zPointF.X - m_zPointF.X ) / fSteps;
 			zPolyFrame.m_zPointF.Y = ( zEnd.m_zPointF.Y - m_zPointF.Y ) / fSteps;
-			zPolyFrame.m_nPolyOffsetX = ( zEnd.m_nPolyOffsetX - m_nPolyOffsetX ) / fSteps;
-			zPolyFrame.m_nPolyOffsetY = ( zEnd.m_nPolyOffsetY - m_nPolyOffsetY ) / fSteps;
+			zPolyFrame.m_fPolyOffsetX = ( zEnd.m_fPolyOffsetX - m_fPolyOffsetX ) / fSteps;
+			zPolyFrame.m_fPolyOffsetY = ( zEnd.m_fPolyOffsetY - m_fPolyOffsetY ) / fSteps;
 
 			// The tween flags are read from the end frame; when unset, the size and rotation steps
 			// are 0, so the start frame's values hold over the segment.
@@ -65,8 +65,8 @@ namespace ShapeMotion
 			m_fSizeX += zFrame.m_fSizeX;
 			m_fSizeY += zFrame.m_fSizeY;
 			m_fRotation += zFrame.m_fRotation;
-			m_nPolyOffsetX += zFrame.m_nPolyOffsetX;
-			m_nPolyOffsetY += zFrame.m_nPolyOffsetY;
+			m_fPolyOffsetX += zFrame.m_fPolyOffsetX;
+			m_fPolyOffsetY += zFrame.m_fPolyOffsetY;
 		}
 
 		public PolyFrame GetDuplicatePolyFrame()
@@ -81,8 +81,8 @@ namespace ShapeMotion
 			zPolyFrame.m_fSizeY = m_fSizeY;
 			zPolyFrame.m_fRotation = m_fRotation;
 			zPolyFrame.m_nFrameCount = m_nFrameCount;
-			zPolyFrame.m_nPolyOffsetX = m_nPolyOffsetX;
-			zPolyFrame.m_nPolyOffsetY = m_nPolyOffsetY;
+			zPolyFrame.m_fPolyOffsetX = m_fPolyOffsetX;
+			zPolyFrame.m_fPolyOffsetY = m_fPolyOffsetY;
 			return zPolyFrame;
 		}
 

@@ -1080,8 +1080,8 @@ namespace ShapeMotion
             point.m_zPointF.X = (int)numericPositionX.Value;
             point.m_zPointF.Y = (int)numericPositionY.Value;
             point.m_nFrameCount = (int)numericPointFrameCount.Value;
-            point.m_nPolyOffsetX = (int)numericPolyOffsetX.Value;
-            point.m_nPolyOffsetY = (int)numericPolyOffsetY.Value;
+            point.m_fPolyOffsetX = (int)numericPolyOffsetX.Value;
+            point.m_fPolyOffsetY = (int)numericPolyOffsetY.Value;
             MarkDirty();
 
             m_zCanvas.Invalidate();
@@ -1101,8 +1101,8 @@ namespace ShapeMotion
             numericPositionX.Value = (decimal)point.m_zPointF.X;
             numericPositionY.Value = (decimal)point.m_zPointF.Y;
             numericPointFrameCount.Value = point.m_nFrameCount;
-            numericPolyOffsetX.Value = (decimal)point.m_nPolyOffsetX;
-            numericPolyOffsetY.Value = (decimal)point.m_nPolyOffsetY;
+            numericPolyOffsetX.Value = (decimal)point.m_fPolyOffsetX;
+            numericPolyOffsetY.Value = (decimal)point.m_fPolyOffsetY;
 
             // Handlers respond to user edits again only after all eight controls show the same
             // point.

@@ -33,8 +33,8 @@ namespace ShapeMotion
 					zPoint.TweenSize = zFrame.m_bTweenSize;
 					zPoint.TweenRotate = zFrame.m_bTweenRotate;
 					zPoint.FrameCount = zFrame.m_nFrameCount;
-					zPoint.PolyOffsetX = zFrame.m_nPolyOffsetX;
-					zPoint.PolyOffsetY = zFrame.m_nPolyOffsetY;
+					zPoint.PolyOffsetX = zFrame.m_fPolyOffsetX;
+					zPoint.PolyOffsetY = zFrame.m_fPolyOffsetY;
 					zAnim.KeyPoint[j] = zPoint;
 				}
 				zPathSet.PolyAnim[i] = zAnim;
@@ -64,8 +64,8 @@ namespace ShapeMotion
 						zFrame.m_bTweenSize = zPoint.TweenSize;
 						zFrame.m_bTweenRotate = zPoint.TweenRotate;
 						zFrame.m_nFrameCount = zPoint.FrameCount;
-						zFrame.m_nPolyOffsetX = zPoint.PolyOffsetX;
-						zFrame.m_nPolyOffsetY = zPoint.PolyOffsetY;
+						zFrame.m_fPolyOffsetX = zPoint.PolyOffsetX;
+						zFrame.m_fPolyOffsetY = zPoint.PolyOffsetY;
 						zLine.Add( zFrame );
 					}
 				}
